@@ -86,6 +86,11 @@ public class DataLoader : MonoBehaviour
 
         print("Game-without===" + Game_bnr_id);
 
+        /* ios*/
+        ios_bnr_id = jsonNode["advertise"][16];
+        ios_full_id = jsonNode["advertise"][17];
+        ios_video_id = jsonNode["advertise"][18];
+
         /*Banner Ad Request*/
         AdDisplay.instance.RequestBanner();
 
@@ -104,10 +109,6 @@ public class DataLoader : MonoBehaviour
         mins_score2 = jsonNode["advertise"][11];
         user_point2 = jsonNode["advertise"][12];
         rewarded_video = jsonNode["advertise"][15];
-        /* ios*/
-        ios_bnr_id = jsonNode["advertise"][16];
-        ios_full_id = jsonNode["advertise"][17];
-        ios_video_id = jsonNode["advertise"][18];
 
         if (response == "true")
         {

@@ -13,6 +13,7 @@ public class deviceAndroid : MonoBehaviour
 
     void Start()
     {
+        Instance = this;
         string deviceUniqueID = UnityEngine.SystemInfo.deviceUniqueIdentifier;
 
         try
