@@ -1,4 +1,4 @@
-// The start: it plays the engine's part, as Unity does when the scene loads: it creates the scripts and calls each Start.
+// The start: as Unity does when the scene loads, it creates the scripts and calls each Start.
 using System.Reflection;
 using UnityEngine;
 

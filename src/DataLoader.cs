@@ -68,6 +68,10 @@ public class DataLoader : MonoBehaviour
         Debug.Log("====DownloadHandlerbuffe=====" + uwr.downloadHandler.text);
         //Send the request then wait here until it returns
         yield return uwr.SendWebRequest();
+        if (uwr.isNetworkError || uwr.isHttpError)
+        {
+            yield break;
+        }
         string[] datanew = uwr.downloadHandler.text.Split('\n');
         var jsonNode = JSON.Parse(uwr.downloadHandler.text);
         print("callwebservice-first-print");
@@ -180,7 +184,7 @@ public class DataLoader : MonoBehaviour
     public IEnumerator postUnityThird()
     {
 
-        string jsonString = "{\"unique_id\":\"" + game_unique_id + "\",\"Game_Package\":\"" + Game_name + "\",\"Coin\":" +rewarded_video + ",\"Game_Id\":" + Game_id + "}";
+        string jsonString = "{\"unique_id\":\"" + game_unique_id + "\",\"Game_Package\":\"" + Game_package + "\",\"Coin\":" +rewarded_video + ",\"Game_Id\":" + Game_id + "}";
         byte[] byteData = Encoding.ASCII.GetBytes(jsonString.ToCharArray());
 
         UnityWebRequest uwr = new UnityWebRequest("http://games.example/eboss/credit_add_score/users/user_post", "POST");

@@ -1,4 +1,4 @@
-// A plain stand-in for the Google Mobile Ads plug-in: AdDisplay's calls; each load or show writes a line.
+// A stand-in for the Google Mobile Ads plug-in: AdDisplay's calls; each load or show writes a line.
 using UnityEngine;
 
 namespace GoogleMobileAds.Api

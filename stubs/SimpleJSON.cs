@@ -1,4 +1,4 @@
-// A small stand-in for SimpleJSON (not on NuGet): the members that DataLoader calls, parsed by System.Text.Json.
+// A stand-in for SimpleJSON (not on NuGet): DataLoader's calls, on System.Text.Json.
 using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -22,7 +22,7 @@ namespace SimpleJSON
             this.node = node;
         }
 
-        /* on an object, the value at that position */
+        /* an object's value at that position */
         public JSONNode this[int aIndex]
         {
             get { return new JSONNode(node is JsonObject obj ? obj.ElementAtOrDefault(aIndex).Value : (node as JsonArray)?.ElementAtOrDefault(aIndex)); }
@@ -33,13 +33,13 @@ namespace SimpleJSON
             get { return new JSONNode((node as JsonObject)?[aKey]); }
         }
 
-        /* a missing key or position reads as null; a number reads as its text */
+        /* missing: null; a number: its text */
         public static implicit operator string(JSONNode d)
         {
             return d.node is JsonValue value && value.TryGetValue(out string text) ? text : d.node?.ToJsonString();
         }
 
-        /* a string holding a number reads as that number; anything else as 0 */
+        /* a number, or text holding one; else 0 */
         public static implicit operator double(JSONNode d)
         {
             return double.TryParse((string)d, NumberStyles.Float, CultureInfo.InvariantCulture, out double number) ? number : 0;

@@ -1,8 +1,7 @@
-// A plain stand-in for the Unity engine: the members that the game's scripts call. UnityWebRequest does real HTTP.
+// A stand-in for the Unity engine: the members the scripts call. UnityWebRequest does real HTTP.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Net.Http;
 using System.Text;
 
@@ -36,7 +35,7 @@ namespace UnityEngine
     {
         public static string deviceUniqueIdentifier
         {
-            get { return File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : Environment.MachineName; }
+            get { return Environment.MachineName; }
         }
     }
 
@@ -53,7 +52,7 @@ namespace UnityEngine
         public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
     }
 
-    /* no Android device here: only for the build */
+    /* no Android device here */
     public class AndroidJavaObject
     {
         public T Call<T>(string methodName, params object[] args)
@@ -120,6 +119,7 @@ namespace UnityEngine.Networking
         Dictionary<string, string> headers = new Dictionary<string, string>();
         public UploadHandler uploadHandler;
         public DownloadHandler downloadHandler;
+        public bool isNetworkError, isHttpError;
 
         public UnityWebRequest(string url, string method)
         {
@@ -132,7 +132,7 @@ namespace UnityEngine.Networking
             headers[name] = value;
         }
 
-        /* waits here for the answer */
+        /* waits for the answer; a failure sets isNetworkError or isHttpError */
         public object SendWebRequest()
         {
             var request = new HttpRequestMessage(new HttpMethod(method), url);
@@ -141,7 +141,16 @@ namespace UnityEngine.Networking
             {
                 request.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
             }
-            downloadHandler.data = client.Send(request).Content.ReadAsByteArrayAsync().Result;
+            try
+            {
+                var response = client.Send(request);
+                isHttpError = !response.IsSuccessStatusCode;
+                downloadHandler.data = response.Content.ReadAsByteArrayAsync().Result;
+            }
+            catch (HttpRequestException)
+            {
+                isNetworkError = true;
+            }
             return null;
         }
     }

@@ -1,5 +1,5 @@
-# A plain stand-in for the game's credit server, on 127.0.0.1 at the port given as its argument.
-# Runs set http_proxy to it, so each request's path is the scripts' full address.
+# A stand-in for the game's credit server on 127.0.0.1:<argument>; runs set http_proxy to it,
+# so a request's path is the scripts' full address.
 import json
 import sys
 from http.server import BaseHTTPRequestHandler, HTTPServer
@@ -27,8 +27,10 @@ class Handler(BaseHTTPRequestHandler):
                          "advertise": GAMES[body["Game_id"]]})
         else:
             uid = body["unique_id"]
-            credits[uid] = credits.get(uid, 0) + body["Coin" if "/credit_add_score/" in self.path else "Game_Credit"]
-            self.answer({"response": "true", "total": credits[uid]})
+            known = body["Game_Package"] == GAMES[str(body["Game_Id"])][4]
+            if known:
+                credits[uid] = credits.get(uid, 0) + body["Coin" if "/credit_add_score/" in self.path else "Game_Credit"]
+            self.answer({"response": "true" if known else "false", "total": credits.get(uid, 0)})
 
     def answer(self, data):
         text = json.dumps(data).encode()
@@ -39,4 +41,6 @@ class Handler(BaseHTTPRequestHandler):
         self.wfile.write(text)
 
 
-HTTPServer(("127.0.0.1", int(sys.argv[1])), Handler).serve_forever()
+server = HTTPServer(("127.0.0.1", int(sys.argv[1])), Handler)
+print("listening", flush=True)
+server.serve_forever()

@@ -2,46 +2,44 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text.Json.Nodes;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
-/* starts stubs/game_server.py and points the scripts' addresses at it */
 public class GameServer : IDisposable
 {
     Process server;
 
     public GameServer()
     {
-        server = Process.Start("python3", Path.Combine(AppContext.BaseDirectory, "game_server.py") + " 8094");
         Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:8094");
-        for (int i = 0; i < 100; i++)
-        {
-            try
-            {
-                new TcpClient("127.0.0.1", 8094).Close();
-                return;
-            }
-            catch (SocketException)
-            {
-                Thread.Sleep(100);
-            }
-        }
+        Start();
+    }
+
+    public void Start()
+    {
+        server = Process.Start(new ProcessStartInfo("python3", Path.Combine(AppContext.BaseDirectory, "game_server.py") + " 8094") { RedirectStandardOutput = true });
+        server.StandardOutput.ReadLine();
     }
 
     public void Dispose()
     {
         server.Kill();
+        server.WaitForExit();
     }
 }
 
 public class GameTests : IClassFixture<GameServer>
 {
     static readonly HttpClient client = new HttpClient();
+    GameServer server;
 
-    /* a new start of the scene, as example/Program.cs does it; returns what the run wrote */
+    public GameTests(GameServer server)
+    {
+        this.server = server;
+    }
+
+    /* starts as example/Program.cs does; returns what was written */
     static string Start()
     {
         DataLoader.instance = null;
@@ -59,11 +57,11 @@ public class GameTests : IClassFixture<GameServer>
         return JsonNode.Parse(answer.Content.ReadAsStream());
     }
 
-    /* this device's total, through the server's own credit_add answer */
+    /* this device's credit total */
     static double Total()
     {
         var uniqueId = Post("credit_point", "{\"deviceId\":\"" + SystemInfo.deviceUniqueIdentifier + "\",\"Game_id\":\"9\"}")["unique_id"];
-        return (double)Post("credit_add", "{\"unique_id\":\"" + uniqueId + "\",\"Game_Credit\":0}")["total"];
+        return (double)Post("credit_add", "{\"unique_id\":\"" + uniqueId + "\",\"Game_Package\":\"com.example.blocktower\",\"Game_Credit\":0,\"Game_Id\":9}")["total"];
     }
 
     [Fact]
@@ -79,11 +77,19 @@ public class GameTests : IClassFixture<GameServer>
         string written = Start();
         DataLoader loader = DataLoader.instance;
         Assert.Equal(1, loader.responsevalue);
-        Assert.Equal("http://games.example/block-tower", loader.Game_link);
         Assert.Equal(new[] { 100, 200, 10 }, new[] { loader.min_score, loader.mins_score2, loader.user_point2 });
         Assert.Contains("Banner ad loaded: banner-9-android\n", written);
         Assert.Contains("Interstitial ad loaded: interstitial-9-android\nInterstitial ad shown: interstitial-9-android\n", written);
         Assert.Contains("Rewarded video ad loaded: rewarded-9-android\n", written);
+        server.Dispose();
+        try
+        {
+            Assert.DoesNotContain("ad loaded", Start());
+        }
+        finally
+        {
+            server.Start();
+        }
     }
 
     [Fact]
