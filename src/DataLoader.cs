@@ -55,14 +55,14 @@ public class DataLoader : MonoBehaviour
     public IEnumerator postUnityWebRequest()
     {
         string jsonString = "{\"deviceId\":\"" + AdDisplay.instance.imei + "\",\"Game_id\":\"9\"}";
-        byte[] byteData = Encoding.ASCII.GetBytes(jsonString.ToCharArray());
+        byte[] byteData = Encoding.ASCII.GetBytes(jsonString);
 
         UnityWebRequest uwr = new UnityWebRequest("http://games.example/eboss/credit_point/users/user_post", "POST");
-        uwr.uploadHandler = (UploadHandler)new UploadHandlerRaw(byteData);
+        uwr.uploadHandler = new UploadHandlerRaw(byteData);
         uwr.SetRequestHeader("Content-Type", "application/json");
         DownloadHandlerBuffer DownloadHandlerBuffer = new DownloadHandlerBuffer();
 
-        uwr.downloadHandler = (DownloadHandler)DownloadHandlerBuffer;
+        uwr.downloadHandler = DownloadHandlerBuffer;
 
         Debug.Log("====DownloadHandlerbuffe=====" + DownloadHandlerBuffer.text);
         Debug.Log("====DownloadHandlerbuffe=====" + uwr.downloadHandler.text);
@@ -160,15 +160,15 @@ public class DataLoader : MonoBehaviour
             
         }
 
-        byte[] byteData = Encoding.ASCII.GetBytes(jsonstringss.ToCharArray());
+        byte[] byteData = Encoding.ASCII.GetBytes(jsonstringss);
 
         UnityWebRequest uwr = new UnityWebRequest("http://games.example/eboss/credit_add/users/user_post", "POST");
-        uwr.uploadHandler = (UploadHandler)new UploadHandlerRaw(byteData);
+        uwr.uploadHandler = new UploadHandlerRaw(byteData);
         uwr.SetRequestHeader("Content-Type", "application/json");
         DownloadHandlerBuffer DownloadHandlerBuffer = new DownloadHandlerBuffer();
         Debug.Log("DownloadHandlerBuffer===" + DownloadHandlerBuffer.text);
 
-        uwr.downloadHandler = (DownloadHandler)DownloadHandlerBuffer;
+        uwr.downloadHandler = DownloadHandlerBuffer;
         Debug.Log("DownloadHandlerBuffer-jsonstring===" + uwr.downloadHandler.text);
 
         //Send the request then wait here until it returns
@@ -185,14 +185,14 @@ public class DataLoader : MonoBehaviour
     {
 
         string jsonString = "{\"unique_id\":\"" + game_unique_id + "\",\"Game_Package\":\"" + Game_package + "\",\"Coin\":" +rewarded_video + ",\"Game_Id\":" + Game_id + "}";
-        byte[] byteData = Encoding.ASCII.GetBytes(jsonString.ToCharArray());
+        byte[] byteData = Encoding.ASCII.GetBytes(jsonString);
 
         UnityWebRequest uwr = new UnityWebRequest("http://games.example/eboss/credit_add_score/users/user_post", "POST");
-        uwr.uploadHandler = (UploadHandler)new UploadHandlerRaw(byteData);
+        uwr.uploadHandler = new UploadHandlerRaw(byteData);
         uwr.SetRequestHeader("Content-Type", "application/json");
         DownloadHandlerBuffer DownloadHandlerBuffer = new DownloadHandlerBuffer();
 
-        uwr.downloadHandler = (DownloadHandler)DownloadHandlerBuffer;
+        uwr.downloadHandler = DownloadHandlerBuffer;
 
         //Send the request then wait here until it returns
         yield return uwr.SendWebRequest();
