@@ -60,11 +60,11 @@ public class DataLoader : MonoBehaviour
         UnityWebRequest uwr = new UnityWebRequest("http://games.example/eboss/credit_point/users/user_post", "POST");
         uwr.uploadHandler = new UploadHandlerRaw(byteData);
         uwr.SetRequestHeader("Content-Type", "application/json");
-        DownloadHandlerBuffer DownloadHandlerBuffer = new DownloadHandlerBuffer();
+        DownloadHandlerBuffer downloadHandlerBuffer = new DownloadHandlerBuffer();
 
-        uwr.downloadHandler = DownloadHandlerBuffer;
+        uwr.downloadHandler = downloadHandlerBuffer;
 
-        Debug.Log("====DownloadHandlerbuffe=====" + DownloadHandlerBuffer.text);
+        Debug.Log("====DownloadHandlerbuffe=====" + downloadHandlerBuffer.text);
         Debug.Log("====DownloadHandlerbuffe=====" + uwr.downloadHandler.text);
         //Send the request then wait here until it returns
         yield return uwr.SendWebRequest();
@@ -165,10 +165,10 @@ public class DataLoader : MonoBehaviour
         UnityWebRequest uwr = new UnityWebRequest("http://games.example/eboss/credit_add/users/user_post", "POST");
         uwr.uploadHandler = new UploadHandlerRaw(byteData);
         uwr.SetRequestHeader("Content-Type", "application/json");
-        DownloadHandlerBuffer DownloadHandlerBuffer = new DownloadHandlerBuffer();
-        Debug.Log("DownloadHandlerBuffer===" + DownloadHandlerBuffer.text);
+        DownloadHandlerBuffer downloadHandlerBuffer = new DownloadHandlerBuffer();
+        Debug.Log("DownloadHandlerBuffer===" + downloadHandlerBuffer.text);
 
-        uwr.downloadHandler = DownloadHandlerBuffer;
+        uwr.downloadHandler = downloadHandlerBuffer;
         Debug.Log("DownloadHandlerBuffer-jsonstring===" + uwr.downloadHandler.text);
 
         //Send the request then wait here until it returns
@@ -190,9 +190,9 @@ public class DataLoader : MonoBehaviour
         UnityWebRequest uwr = new UnityWebRequest("http://games.example/eboss/credit_add_score/users/user_post", "POST");
         uwr.uploadHandler = new UploadHandlerRaw(byteData);
         uwr.SetRequestHeader("Content-Type", "application/json");
-        DownloadHandlerBuffer DownloadHandlerBuffer = new DownloadHandlerBuffer();
+        DownloadHandlerBuffer downloadHandlerBuffer = new DownloadHandlerBuffer();
 
-        uwr.downloadHandler = DownloadHandlerBuffer;
+        uwr.downloadHandler = downloadHandlerBuffer;
 
         //Send the request then wait here until it returns
         yield return uwr.SendWebRequest();
