@@ -72,7 +72,6 @@ public class DataLoader : MonoBehaviour
         {
             yield break;
         }
-        string[] datanew = uwr.downloadHandler.text.Split('\n');
         var jsonNode = JSON.Parse(uwr.downloadHandler.text);
         print("callwebservice-first-print");
         response = jsonNode[0];
@@ -175,7 +174,6 @@ public class DataLoader : MonoBehaviour
         yield return uwr.SendWebRequest();
         
 
-        string[] datanew = uwr.downloadHandler.text.Split('\n');
         var jsonNode = JSON.Parse(uwr.downloadHandler.text);
 
     }
@@ -197,7 +195,6 @@ public class DataLoader : MonoBehaviour
         //Send the request then wait here until it returns
         yield return uwr.SendWebRequest();
 
-        string[] datanew = uwr.downloadHandler.text.Split('\n');
        
     }
 }
